@@ -75,11 +75,11 @@ public class moveBackgroundArrowsClass : MonoBehaviour, ITouchable {
 			if (speed < 0) {
 				// Moving left stops once the right edge reaches the screen's right edge; moving
 				// right mirrors this on the left.
-				if (BG.transform.position.x + bgRend.bounds.extents.x <= screenLimitRightDown.x) {
+				if (actPos.x + bgRend.bounds.extents.x <= screenLimitRightDown.x) {
 					actPos.x = screenLimitRightDown.x - bgRend.bounds.extents.x;
 				}
 			} else {
-				if (BG.transform.position.x - bgRend.bounds.extents.x >= screenLimitLeftTop.x) {
+				if (actPos.x - bgRend.bounds.extents.x >= screenLimitLeftTop.x) {
 					actPos.x = screenLimitLeftTop.x + bgRend.bounds.extents.x;
 				}
 				
