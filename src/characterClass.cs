@@ -106,6 +106,7 @@ public class characterClass : MonoBehaviour, ITouchable {
 				LeanTween.moveLocal (this.gameObject, platformPosition, 0.5f).setEaseOutQuad ();
 				// Fixed 102 places it on the platform layer regardless of screen height.
 				thisRend.sortingOrder = 102;
+				basePosition = platformPosition;
 
 			} else if (objectUnderMe.name == "slide") {
 				setSortingOrder(actualPositionDown);
@@ -185,6 +186,10 @@ public class characterClass : MonoBehaviour, ITouchable {
 
 
 			}
+		} else {
+			// Nothing valid under the feet: glides home the same way.
+			LeanTween.moveLocal(this.gameObject, basePosition, 0.5f).setEaseOutQuad();
+			setSortingOrder(previousOrder);
 		}
 
 		touchController.FocusObject = null;

@@ -23,7 +23,7 @@ public class fanRotateClass : MonoBehaviour, ITouchable {
 		LeanTween.cancel(this.gameObject);
 
 		// Two full turns over one second; the sound stops when the spin ends.
-		LeanTween.rotateZ(this.gameObject, this.transform.rotation.z + 720, 1f).setEaseOutQuad().setOnComplete(fanEnded);
+		LeanTween.rotateZ(this.gameObject, this.transform.eulerAngles.z + 720, 1f).setEaseOutQuad().setOnComplete(fanEnded);
 
 		this.GetComponent<AudioSource>().Play();
 

@@ -24,7 +24,7 @@ public class gumDispenserClass : MonoBehaviour, ITouchable {
 		// Cancelling first means rapid taps restart the spin and only the last completion drops a
 		// ball.
 		LeanTween.cancel(this.gameObject);
-		float actualRotation = this.transform.rotation.z;
+		float actualRotation = this.transform.eulerAngles.z;
 		actualRotation += 720;
 		LeanTween.rotateZ(this.gameObject, actualRotation, 1f).setOnComplete(dropGumball);
 

@@ -19,10 +19,6 @@ namespace UnityEngine {
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 	}
 
-	public struct Quaternion {
-		public float z;
-	}
-
 	public struct Color {
 		public float r, g, b, a;
 		public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; this.a = 1; }
@@ -186,8 +182,6 @@ namespace UnityEngine {
 			get { return new Vector3(0, 0, angle); }
 			set { angle = (value.z % 360 + 360) % 360; }
 		}
-
-		public Quaternion rotation { get { return new Quaternion { z = MathF.Sin(angle * MathF.PI / 360) }; } }
 	}
 
 	public class MonoBehaviour : Component {

@@ -88,6 +88,10 @@ public class JobTests {
 		Assert.Equal("shelf", find("boy").transform.parent.gameObject.name);
 		assertAt(-0.5f, 0.6f, find("boy").transform.localPosition);
 		Assert.Equal(102, rend("boy").sortingOrder);
+
+		run("down " + at("boy"), "move 550 500", "up 550 500", "wait 0.6");
+		assertAt(-0.5f, 0.6f, find("boy").transform.localPosition);
+		Assert.Equal(102, rend("boy").sortingOrder);
 	}
 
 	[Fact]
