@@ -41,7 +41,7 @@ public class fillCupClass : MonoBehaviour, ITouchable {
 	}
 
 	public bool TouchEnded(Vector2 touchPosition) {
-		touchController.FocusObject = null;;
+		touchController.FocusObject = null;
 		return false;
 	}
 

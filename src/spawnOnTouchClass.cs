@@ -9,9 +9,6 @@ public class spawnOnTouchClass : MonoBehaviour, ITouchable {
 	private bool mustFocus = true;
 
 
-	public spawnOnTouchClass() {
-	}
-
 	public bool MustFocus {
         get {
             return mustFocus;
@@ -28,8 +25,8 @@ public class spawnOnTouchClass : MonoBehaviour, ITouchable {
 		this.GetComponent<AudioSource>().Play();
 
 		GameObject newElement = new GameObject();
-		SpriteRenderer newElementRend = (SpriteRenderer)newElement.AddComponent<SpriteRenderer>();
-		AudioSource newElementSound = (AudioSource)newElement.AddComponent<AudioSource>();
+		SpriteRenderer newElementRend = newElement.AddComponent<SpriteRenderer>();
+		AudioSource newElementSound = newElement.AddComponent<AudioSource>();
 		newElementRend.sprite = imageToUse;
 		// Fixed order 150 keeps new items above the characters' dragged order of 120.
 		newElementRend.sortingOrder = 150;
@@ -57,7 +54,7 @@ public class spawnOnTouchClass : MonoBehaviour, ITouchable {
 	}
 
 	public bool TouchEnded(Vector2 touchPosition) {
-		touchController.FocusObject = null;;
+		touchController.FocusObject = null;
 		return false;
 	}
 
