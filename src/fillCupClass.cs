@@ -23,8 +23,7 @@ public class fillCupClass : MonoBehaviour, ITouchable {
 	public bool TouchBegan(Vector2 touchPosition) {
 
 		GameObject gameObj = Object.Instantiate(prefab);
-		SpriteRenderer fadeRend = gameObj.GetComponent<SpriteRenderer>();
-		fadeRend.sprite = newSprite;
+		gameObj.GetComponent<SpriteRenderer>().sprite = newSprite;
 		gameObj.transform.parent = this.transform.parent;
 		gameObj.transform.localPosition = this.transform.localPosition;
 		// Unit scale is set after parenting, so it is relative to the shared parent.

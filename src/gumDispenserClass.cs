@@ -24,9 +24,7 @@ public class gumDispenserClass : MonoBehaviour, ITouchable {
 		// Cancelling first means rapid taps restart the spin and only the last completion drops a
 		// ball.
 		LeanTween.cancel(this.gameObject);
-		float actualRotation = this.transform.eulerAngles.z;
-		actualRotation += 720;
-		LeanTween.rotateZ(this.gameObject, actualRotation, 1f).setOnComplete(dropGumball);
+		LeanTween.rotateZ(this.gameObject, this.transform.eulerAngles.z + 720, 1f).setOnComplete(dropGumball);
 
 		touchController.FocusObject = null;
 
