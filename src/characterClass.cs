@@ -232,11 +232,11 @@ public class characterClass : MonoBehaviour, ITouchable {
 		}
 	}
 
-	private void setSortingOrder(int position) {
-		thisRend.sortingOrder = position;
+	private void setSortingOrder(int order) {
+		thisRend.sortingOrder = order;
 
 		for (int i = 0;i < this.transform.childCount;i++) {
-			this.transform.GetChild(i).GetComponent<SpriteRenderer>().sortingOrder = position + 1;
+			this.transform.GetChild(i).GetComponent<SpriteRenderer>().sortingOrder = order + 1;
 		}
 	}
 
@@ -246,7 +246,7 @@ public class characterClass : MonoBehaviour, ITouchable {
 	private void setSortingOrder(Vector2 position) {
 		Vector2 camSpacePosition = Camera.main.WorldToScreenPoint(position);
 
-		thisRend.sortingOrder = (int)((100 - camSpacePosition.y*100/Screen.height));
+		thisRend.sortingOrder = (int)(100 - camSpacePosition.y*100/Screen.height);
 
 		for (int i = 0;i < this.transform.childCount;i++) {
 			// Assumes every child has a SpriteRenderer.
